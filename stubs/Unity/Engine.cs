@@ -64,11 +64,22 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame of the given length: Start, Update, due invokes and coroutines, then what was
-        /// destroyed is taken out and a scene asked for is loaded.
+        /// One frame of the given length: a scene asked for since the last frame replaces every
+        /// object, then Start, Update, due invokes and coroutines run, and what was destroyed is
+        /// taken out.
         /// </summary>
         public static void Frame(float seconds)
         {
+            if (sceneToLoad != null)
+            {
+                doomed.AddRange(objects);
+                TakeOutDestroyed();
+                routines.Clear();
+                repeats.Clear();
+                SceneName = sceneToLoad;
+                sceneToLoad = null;
+                scenes[SceneName]();
+            }
             now += seconds;
             Time.time = (float)now;
             Time.deltaTime = seconds;
@@ -98,7 +109,7 @@ namespace UnityEngine
                 Resume(routine);
             }
             keysDown.Clear();
-            EndFrame();
+            TakeOutDestroyed();
         }
 
         internal static void Wake(MonoBehaviour behaviour)
@@ -172,7 +183,7 @@ namespace UnityEngine
             }
         }
 
-        private static void EndFrame()
+        private static void TakeOutDestroyed()
         {
             foreach (Object obj in doomed.ToList())
             {
@@ -188,17 +199,6 @@ namespace UnityEngine
                 objects.Remove(gameObject);
             }
             doomed.Clear();
-            if (sceneToLoad != null)
-            {
-                string name = sceneToLoad;
-                sceneToLoad = null;
-                doomed.AddRange(objects);
-                EndFrame();
-                routines.Clear();
-                repeats.Clear();
-                SceneName = name;
-                scenes[name]();
-            }
         }
     }
 
