@@ -64,22 +64,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame of the given length: a scene asked for since the last frame replaces every
-        /// object, then Start, Update, due invokes and coroutines run, and what was destroyed is
-        /// taken out.
+        /// One frame of the given length: Start, Update, due invokes and coroutines, then what was
+        /// destroyed is taken out. A scene asked for replaces every object once the frame it was
+        /// asked in is done, or before this frame when it was asked between frames.
         /// </summary>
         public static void Frame(float seconds)
         {
-            if (sceneToLoad != null)
-            {
-                doomed.AddRange(objects);
-                TakeOutDestroyed();
-                routines.Clear();
-                repeats.Clear();
-                SceneName = sceneToLoad;
-                sceneToLoad = null;
-                scenes[SceneName]();
-            }
+            LoadAskedScene();
             now += seconds;
             Time.time = (float)now;
             Time.deltaTime = seconds;
@@ -110,6 +101,7 @@ namespace UnityEngine
             }
             keysDown.Clear();
             TakeOutDestroyed();
+            LoadAskedScene();
         }
 
         internal static void Wake(MonoBehaviour behaviour)
@@ -139,10 +131,6 @@ namespace UnityEngine
         /// </summary>
         internal static void Resume(Routine routine)
         {
-            if (routine.owner == null)
-            {
-                return;
-            }
             try
             {
                 if (!routine.body.MoveNext())
@@ -183,6 +171,18 @@ namespace UnityEngine
             }
         }
 
+        private static void LoadAskedScene()
+        {
+            if (sceneToLoad != null)
+            {
+                doomed.AddRange(objects);
+                TakeOutDestroyed();
+                SceneName = sceneToLoad;
+                sceneToLoad = null;
+                scenes[SceneName]();
+            }
+        }
+
         private static void TakeOutDestroyed()
         {
             foreach (Object obj in doomed.ToList())
@@ -199,6 +199,8 @@ namespace UnityEngine
                 objects.Remove(gameObject);
             }
             doomed.Clear();
+            routines.RemoveAll(r => r.owner.destroyed);
+            repeats.RemoveAll(r => r.owner.destroyed);
         }
     }
 

@@ -212,7 +212,7 @@ namespace UnityEngine
         private static float Degrees(float radians)
         {
             float degrees = radians * 180f / MathF.PI % 360f;
-            return degrees < 0 ? degrees + 360f : degrees;
+            return degrees + (degrees < 0 ? 360f : 0f);
         }
     }
 
