@@ -92,7 +92,7 @@ static void Print()
     if (Engine.SceneName == "Menu")
     {
         Rect uv = Scenes.Find("background").GetComponent<RawImage>().uvRect;
-        Console.WriteLine($"popup {(Scenes.Find("popup").activeSelf ? "shown" : "hidden")}; background uv at ({uv.position.x:0.000}, {uv.position.y:0.000}); spinner at {Show(Scenes.Find("spinner").transform.localEulerAngles)}");
+        Console.WriteLine($"popup {(Scenes.Find("popup").activeSelf ? "shown" : "hidden")}; background uvRect at ({uv.position.x:0.000}, {uv.position.y:0.000}) size ({uv.size.x:0.00}, {uv.size.y:0.00}); spinner at {Show(Scenes.Find("spinner").transform.localEulerAngles)}");
         return;
     }
     if (Scenes.Find("chef") == null)
