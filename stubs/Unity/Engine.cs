@@ -94,9 +94,10 @@ namespace UnityEngine
                 repeat.due += repeat.rate;
                 Call(repeat.owner, repeat.method);
             }
-            foreach (Routine routine in routines.Where(r => r.resume <= now + Slack).ToList())
+            List<Routine> due = routines.Where(r => r.resume <= now + Slack).ToList();
+            routines.RemoveAll(r => r.resume <= now + Slack);
+            foreach (Routine routine in due)
             {
-                routines.Remove(routine);
                 Resume(routine);
             }
             keysDown.Clear();
@@ -185,6 +186,10 @@ namespace UnityEngine
 
         private static void TakeOutDestroyed()
         {
+            if (doomed.Count == 0)
+            {
+                return;
+            }
             foreach (Object obj in doomed.ToList())
             {
                 GameObject gameObject = obj as GameObject;
