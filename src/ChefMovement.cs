@@ -18,7 +18,7 @@ public class ChefMovement : MonoBehaviour
         }
     }
 
-    void Update()
+    void FixedUpdate()
     {
         float moveX = Input.GetAxis("Horizontal");
         float moveZ = Input.GetAxis("Vertical");

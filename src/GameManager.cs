@@ -112,11 +112,12 @@ public class GameManager : MonoBehaviour
     {
         timer -= Time.deltaTime;
 
-        // Once the timer reaches zero, Endgame runs again every frame, and orders keep expiring
+        // Once the timer reaches zero, Endgame runs again every frame, and no order expires
         // afterwards.
         if (timer <= 0)
         {
             Endgame();
+            return;
         }
 
         for (int i = 0; i < orders.Length; i++)
@@ -167,6 +168,7 @@ public class GameManager : MonoBehaviour
     void Endgame()
     {
         endscreen.SetActive(true);
+        CancelInvoke("GenerateOrders");
     }
 
     public void incrementSuccessfulOrder(float money)

@@ -38,6 +38,7 @@ public class InteractionManager : MonoBehaviour
     private bool isStoveUpActive = false;
     private bool isStoveUpFull = false;
     private bool isStoveUpFinished = true;
+    private Coroutine stoveUpRoutine;
     public GameObject stoveUpRawRat;
     public GameObject stoveUpCookedRat;
     public GameObject stoveUpBurnedRat;
@@ -50,6 +51,7 @@ public class InteractionManager : MonoBehaviour
     private bool isStoveDownActive = false;
     private bool isStoveDownFull = false;
     private bool isStoveDownFinished = true;
+    private Coroutine stoveDownRoutine;
     public GameObject stoveDownRawRat;
     public GameObject stoveDownCookedRat;
     public GameObject stoveDownBurnedRat;
@@ -145,23 +147,23 @@ public class InteractionManager : MonoBehaviour
             }
 
             if (hitCollider.gameObject == stoveUp && !isStoveUpFull && isStoveUpFinished && !isStoveUpActive && isRatInHand) {
-                StartCoroutine(startMakingSteakUp());
+                stoveUpRoutine = StartCoroutine(startMakingSteakUp());
                 break;
             }
 
             if (hitCollider.gameObject == stoveDown && !isStoveDownFull && isStoveDownFinished && !isStoveDownActive && isRatInHand) {
-                StartCoroutine(startMakingSteakDown());
+                stoveDownRoutine = StartCoroutine(startMakingSteakDown());
                 break;
             }
 
-            // Taking from a stove needs only that the rat hand is empty, so the taken steak
-            // replaces what the wine or steak hand shows.
-            if (hitCollider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull) {
+            // Taking from a stove needs empty hands, so a second dish is never picked up on top
+            // of another.
+            if (hitCollider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isWineInHand && !isSteakInHand) {
                 TakeSteakFromStoveUp();
                 break;
             }
 
-            if (hitCollider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull) {
+            if (hitCollider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isWineInHand && !isSteakInHand) {
                 TakeSteakFromStoveDown();
                 break;
             }
@@ -193,14 +195,12 @@ public class InteractionManager : MonoBehaviour
         isStoveUpActive = false;
         isStoveUpFinished = true;
         isStoveUpFull = true;
-        // The coroutine keeps running after the steak is taken, so these objects are hidden either
-        // way.
+        // Taking the steak stops this coroutine, so only a steak left on the stove is hidden here.
         yield return new WaitForSeconds(15f);
         stoveUpCheckmark.SetActive(false);
         stoveUpSmoke.SetActive(false);
         stoveUpCookedRat.SetActive(false);
-        // Taking the steak clears isStoveUpFull, which keeps the burned steak from appearing
-        // afterwards.
+        // Only a steak that was never taken reaches this point, and it burns.
         if (isStoveUpFull) {
             stoveUpBurnedRat.SetActive(true);
             stoveUpFire.SetActive(true);
@@ -229,7 +229,7 @@ public class InteractionManager : MonoBehaviour
         stoveDownCheckmark.SetActive(false);
         stoveDownSmoke.SetActive(false);
         stoveDownCookedRat.SetActive(false);
-        // A steak taken during the 15-second wait clears the full flag, so no burned steak is
+        // A steak taken during the 15-second wait stops this coroutine, so no burned steak is
         // shown.
         if (isStoveDownFull) {
             stoveDownBurnedRat.SetActive(true);
@@ -255,6 +255,7 @@ public class InteractionManager : MonoBehaviour
             stoveUpCheckmark.SetActive(false);
             
         }
+        StopCoroutine(stoveUpRoutine);
         isStoveUpFull = false;
     }
 
@@ -274,6 +275,7 @@ public class InteractionManager : MonoBehaviour
             stoveDownCheckmark.SetActive(false);
             
         }
+        StopCoroutine(stoveDownRoutine);
         isStoveDownFull = false;
     }
 

@@ -33,6 +33,7 @@ public class InteractionManager_Level2 : MonoBehaviour
     private bool isStoveUpActive = false;
     private bool isStoveUpFull = false;
     private bool isStoveUpFinished = true;
+    private Coroutine stoveUpRoutine;
     public GameObject stoveUpRawRat;
     public GameObject stoveUpCookedRat;
     public GameObject stoveUpBurnedRat;
@@ -45,6 +46,7 @@ public class InteractionManager_Level2 : MonoBehaviour
     private bool isStoveDownActive = false;
     private bool isStoveDownFull = false;
     private bool isStoveDownFinished = true;
+    private Coroutine stoveDownRoutine;
     public GameObject stoveDownRawRat;
     public GameObject stoveDownCookedRat;
     public GameObject stoveDownBurnedRat;
@@ -147,20 +149,20 @@ public class InteractionManager_Level2 : MonoBehaviour
             }
             else if (collider.gameObject == stoveUp && !isStoveUpFull && isStoveUpFinished && !isStoveUpActive && isRatInHand)
             {
-                StartCoroutine(startMakingSteakUp());
+                stoveUpRoutine = StartCoroutine(startMakingSteakUp());
                 return;
             }
             else if (collider.gameObject == stoveDown && !isStoveDownFull && isStoveDownFinished && !isStoveDownActive && isRatInHand)
             {
-                StartCoroutine(startMakingSteakDown());
+                stoveDownRoutine = StartCoroutine(startMakingSteakDown());
                 return;
             }
-            else if (collider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isSteakInHand && !isSushiInHand)
+            else if (collider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isWineInHand && !isSteakInHand && !isSushiInHand)
             {
                 TakeSteakFromStoveUp();
                 return;
             }
-            else if (collider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isSteakInHand && !isSushiInHand)
+            else if (collider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isWineInHand && !isSteakInHand && !isSushiInHand)
             {
                 TakeSteakFromStoveDown();
                 return;
@@ -221,9 +223,8 @@ public class InteractionManager_Level2 : MonoBehaviour
         stoveUpCheckmark.SetActive(false);
         stoveUpSmoke.SetActive(false);
         stoveUpCookedRat.SetActive(false);
-        // isStoveUpFull is cleared by TakeSteakFromStoveUp, so a steak taken within the 15 seconds
-        // stops the burn; the three SetActive calls above still run and only hide objects already
-        // hidden by the take.
+        // TakeSteakFromStoveUp stops this coroutine, so a steak taken within the 15 seconds never
+        // burns, and the next steak on this stove keeps its own timing.
         if (isStoveUpFull)
         {
             stoveUpBurnedRat.SetActive(true);
@@ -252,8 +253,8 @@ public class InteractionManager_Level2 : MonoBehaviour
         stoveDownCheckmark.SetActive(false);
         stoveDownSmoke.SetActive(false);
         stoveDownCookedRat.SetActive(false);
-        // isStoveDownFull is cleared by TakeSteakFromStoveDown, so taking the steak within the 15
-        // seconds prevents the burned state from appearing.
+        // TakeSteakFromStoveDown stops this coroutine, so taking the steak within the 15 seconds
+        // prevents the burned state from appearing.
         if (isStoveDownFull)
         {
             stoveDownBurnedRat.SetActive(true);
@@ -282,6 +283,7 @@ public class InteractionManager_Level2 : MonoBehaviour
             isSteakInHand = true;
             stoveUpCheckmark.SetActive(false);
         }
+        StopCoroutine(stoveUpRoutine);
         isStoveUpFull = false;
     }
 
@@ -304,6 +306,7 @@ public class InteractionManager_Level2 : MonoBehaviour
             isSteakInHand = true;
             stoveDownCheckmark.SetActive(false);
         }
+        StopCoroutine(stoveDownRoutine);
         isStoveDownFull = false;
     }
 

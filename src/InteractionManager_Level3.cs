@@ -42,6 +42,7 @@ public class InteractionManager_Level3 : MonoBehaviour
     private bool isStoveUpActive = false;
     private bool isStoveUpFull = false;
     private bool isStoveUpFinished = true;
+    private Coroutine stoveUpRoutine;
     public GameObject stoveUpRawRat;
     public GameObject stoveUpCookedRat;
     public GameObject stoveUpBurnedRat;
@@ -54,6 +55,7 @@ public class InteractionManager_Level3 : MonoBehaviour
     private bool isStoveDownActive = false;
     private bool isStoveDownFull = false;
     private bool isStoveDownFinished = true;
+    private Coroutine stoveDownRoutine;
     public GameObject stoveDownRawRat;
     public GameObject stoveDownCookedRat;
     public GameObject stoveDownBurnedRat;
@@ -165,40 +167,42 @@ public class InteractionManager_Level3 : MonoBehaviour
 
             if (collider.gameObject == stoveUp && !isStoveUpFull && isStoveUpFinished && !isStoveUpActive && isRatInHand)
             {
-                StartCoroutine(startMakingSteakUp());
+                stoveUpRoutine = StartCoroutine(startMakingSteakUp());
                 return;
             }
 
             if (collider.gameObject == stoveDown && !isStoveDownFull && isStoveDownFinished && !isStoveDownActive && isRatInHand)
             {
-                StartCoroutine(startMakingSteakDown());
+                stoveDownRoutine = StartCoroutine(startMakingSteakDown());
                 return;
             }
 
-            if (collider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
+            if (collider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
                 TakeSteakFromStoveUp();
                 return;
             }
-            if (collider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
+            if (collider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
                 TakeSteakFromStoveDown();
                 return;
             }
 
-             // These three branches do not return, so the loop goes on to the remaining colliders
-             // after starting sushi or sorbet or taking a sorbet.
+             // Starting sushi or sorbet or taking a sorbet also ends the press.
              if (collider.gameObject == cuttingBoard && isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
                 StartCoroutine(MakeSushi());
+                return;
             }
             else if (collider.gameObject == fridge && isWineInHand && !isFridgeFull && !isRatInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
                 StartCoroutine(MakeSorbet());
+                return;
             }
             else if (collider.gameObject == fridge && isSorbetDone && !isRatInHand && !isSteakInHand && !isWineInHand && !isSushiInHand && !isSorbetInHand)
             {
                 TakeSorbetFromFridge();
+                return;
             }
             else if (randomMovement != null && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
@@ -283,9 +287,8 @@ public class InteractionManager_Level3 : MonoBehaviour
         stoveUpSmoke.SetActive(false);
         stoveUpCookedRat.SetActive(false);
 
-        // Only a steak still sitting on the stove burns: taking it clears isStoveUpFull, so once
-        // the 15 seconds pass the cooked model is hidden but no burned steak, fire or warning
-        // appears.
+        // Only a steak still sitting on the stove burns: taking it stops this coroutine, so no
+        // burned steak, fire or warning appears.
         if(isStoveUpFull)
         {
             stoveUpBurnedRat.SetActive(true);
@@ -346,6 +349,7 @@ public class InteractionManager_Level3 : MonoBehaviour
             stoveUpCheckmark.SetActive(false);
         }
         
+        StopCoroutine(stoveUpRoutine);
         isStoveUpFull = false;
     }
 
@@ -368,6 +372,7 @@ public class InteractionManager_Level3 : MonoBehaviour
             stoveDownCheckmark.SetActive(false);
         }
         
+        StopCoroutine(stoveDownRoutine);
         isStoveDownFull = false;
     }
 

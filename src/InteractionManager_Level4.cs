@@ -37,6 +37,7 @@ public class InteractionManager_Level4 : MonoBehaviour
     private bool isStoveUpActive = false;
     private bool isStoveUpFinished = true;
     private bool isStoveUpFull = false;
+    private Coroutine stoveUpRoutine;
     public GameObject stoveUpRawRat;
     public GameObject stoveUpCookedRat;
     public GameObject stoveUpBurnedRat;
@@ -48,6 +49,7 @@ public class InteractionManager_Level4 : MonoBehaviour
     private bool isStoveDownActive = false;
     private bool isStoveDownFinished = true;
     private bool isStoveDownFull = false;
+    private Coroutine stoveDownRoutine;
     public GameObject stoveDownRawRat;
     public GameObject stoveDownCookedRat;
     public GameObject stoveDownBurnedRat;
@@ -101,9 +103,8 @@ public class InteractionManager_Level4 : MonoBehaviour
     void TryInteract()
     {
         // Every collider within interactionDistance of the chef is a candidate, checked in the
-        // order OverlapSphere returns them. Branches that return stop after one action; the
-        // unreturned branches (cutting board through soup pickup) let the loop go on, so one key
-        // press can trigger more than one station.
+        // order OverlapSphere returns them. Every branch returns after its action, so one key
+        // press triggers one station.
         Collider[] colliders = Physics.OverlapSphere(transform.position, interactionDistance);
 
         foreach (Collider collider in colliders)
@@ -163,22 +164,22 @@ public class InteractionManager_Level4 : MonoBehaviour
             }
             if (collider.gameObject == stoveUp && !isStoveUpFull && isStoveUpFinished && !isStoveUpActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
-                StartCoroutine(startMakingSteakUp());
+                stoveUpRoutine = StartCoroutine(startMakingSteakUp());
                 return;
             }
             if (collider.gameObject == stoveDown && !isStoveDownFull && isStoveDownFinished && !isStoveDownActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
-                StartCoroutine(startMakingSteakDown());
+                stoveDownRoutine = StartCoroutine(startMakingSteakDown());
                 return;
             }
             // The same take path serves both the cooked and the burned result;
             // TakeSteakFromStoveUp decides which by what is shown on the stove.
-            if (collider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
+            if (collider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 TakeSteakFromStoveUp();
                 return;
             }
-            if (collider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
+            if (collider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 TakeSteakFromStoveDown();
                 return;
@@ -186,34 +187,42 @@ public class InteractionManager_Level4 : MonoBehaviour
             if (collider.gameObject == cuttingBoard && isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 StartCoroutine(MakeSushi());
+                return;
             }
             else if (collider.gameObject == fridge && isWineInHand && !isFridgeFull && !isRatInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 StartCoroutine(MakeSorbet());
+                return;
             }
             else if (collider.gameObject == fridge && isSorbetDone && !isRatInHand && !isSteakInHand && !isWineInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 TakeSorbetFromFridge();
+                return;
             }
             else if (collider.gameObject == soupStove && !isWaterPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !waterPot.activeSelf && !soupPot.activeSelf && emptyPot.activeSelf && !isSoupInHand)
             {
                 TakePotFromStove();
+                return;
             }
-            else if (collider.gameObject == sink && isEmptyPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand)
+            else if (collider.gameObject == sink && isEmptyPotInHand && !water.activeSelf && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand)
             {
                 StartCoroutine(FillPotWithWater());
+                return;
             }
             else if (collider.gameObject == soupStove && isWaterPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
                 PutPotOnStove();
+                return;
             }
-            else if (collider.gameObject == soupStove && !isSoupFinished && isRatInHand && waterPot.activeSelf && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
+            else if (collider.gameObject == soupStove && !isSoupFinished && isRatInHand && waterPot.activeSelf && !lid.activeSelf && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
                 StartCoroutine(startMakingSoup());
+                return;
             }
             else if (collider.gameObject == soupStove && isSoupFinished && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && soupServingsLeft > 0 && !isSoupInHand)
             {
                 TakeSoupFromStove();
+                return;
             }
             else if (ratMovement != null && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
@@ -253,8 +262,8 @@ public class InteractionManager_Level4 : MonoBehaviour
         isRatInHand = false;
         lid.SetActive(true);
 
-        // Nothing blocks a second start during these five seconds, because isSoupFinished stays
-        // false until the wait ends.
+        // isSoupFinished stays false until the wait ends, so the shown lid is what blocks a second
+        // start during these five seconds.
         yield return new WaitForSeconds(5);
         soupPot.SetActive(true);
         lid.SetActive(false);
@@ -291,8 +300,9 @@ public class InteractionManager_Level4 : MonoBehaviour
         waterPotInHand.SetActive(true);
         chefMovement.enabled = true;
         isWaterPotInHand = true;
-        // The empty-pot flag clears only when filling ends, so the sink branch can still match
-        // during the two seconds; emptyPotInHand itself is never hidden here.
+        // The empty-pot flag clears only when filling ends, so the shown water is what keeps the
+        // sink branch from matching during the two seconds; emptyPotInHand itself is never hidden
+        // here.
         isEmptyPotInHand = false;
     }
 
@@ -349,8 +359,8 @@ public class InteractionManager_Level4 : MonoBehaviour
 
     /// <summary>
     /// The cook runs in two stages: cooked after five seconds, then burned fifteen seconds later
-    /// (twenty seconds after the start) unless it has been taken. Taking the steak clears
-    /// isStoveUpFull, which skips the burned visuals.
+    /// (twenty seconds after the start) unless it has been taken. Taking the steak stops this
+    /// coroutine, which skips the burned visuals.
     /// </summary>
     IEnumerator startMakingSteakUp()
     {
@@ -367,9 +377,8 @@ public class InteractionManager_Level4 : MonoBehaviour
         isStoveUpActive = false;
         isStoveUpFinished = true;
         isStoveUpFull = true;
-        // This coroutine keeps running after pickup. If a new cook starts on this stove within
-        // these fifteen seconds, the old coroutine's cleanup hides the new batch's smoke,
-        // checkmark and cooked rat and can mark it burned early.
+        // Pickup stops this coroutine, so a new cook started on this stove within these fifteen
+        // seconds keeps its own smoke, checkmark, cooked rat and timing.
         yield return new WaitForSeconds(15);
         stoveUpCheckmark.SetActive(false);
         stoveUpSmoke.SetActive(false);
@@ -432,6 +441,7 @@ public class InteractionManager_Level4 : MonoBehaviour
             isSteakInHand = true;
             stoveUpCheckmark.SetActive(false);
         }
+        StopCoroutine(stoveUpRoutine);
         isStoveUpFull = false;
     }
 
@@ -453,6 +463,7 @@ public class InteractionManager_Level4 : MonoBehaviour
             isSteakInHand = true;
             stoveDownCheckmark.SetActive(false);
         }
+        StopCoroutine(stoveDownRoutine);
         isStoveDownFull = false;
     }
 

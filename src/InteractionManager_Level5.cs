@@ -56,6 +56,7 @@ public class InteractionManager_Level5 : MonoBehaviour
     public GameObject stoveUp;
     private bool isStoveUpActive;
     private bool isStoveUpFull;
+    private Coroutine stoveUpRoutine;
     public GameObject stoveUpRawRat;
     public GameObject stoveUpCookedRat;
     public GameObject stoveUpBurnedRat;
@@ -66,6 +67,7 @@ public class InteractionManager_Level5 : MonoBehaviour
     public GameObject stoveDown;
     private bool isStoveDownActive;
     private bool isStoveDownFull;
+    private Coroutine stoveDownRoutine;
     public GameObject stoveDownRawRat;
     public GameObject stoveDownCookedRat;
     public GameObject stoveDownBurnedRat;
@@ -140,9 +142,7 @@ public class InteractionManager_Level5 : MonoBehaviour
 
     /// <summary>
     /// Colliders are tried in the order OverlapSphere returns them, and each branch returns after
-    /// acting, so only one action happens per key press. The cutting board branch does not return,
-    /// so the rat branch later in the loop is still reached, but it requires an empty hand, which
-    /// MakeSushi has already cleared by then.
+    /// acting, so only one action happens per key press.
     /// </summary>
     void TryInteract()
     {
@@ -198,20 +198,20 @@ public class InteractionManager_Level5 : MonoBehaviour
             // whenever it is neither cooking nor holding a steak.
             if (obj.gameObject == stoveUp && !isStoveUpFull && isStoveUpFinished && !isStoveUpActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
-                StartCoroutine(startMakingSteakUp());
+                stoveUpRoutine = StartCoroutine(startMakingSteakUp());
                 return;
             }
             else if (obj.gameObject == stoveDown && !isStoveDownFull && isStoveDownFinished && !isStoveDownActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
-                StartCoroutine(startMakingSteakDown());
+                stoveDownRoutine = StartCoroutine(startMakingSteakDown());
                 return;
             }
-            else if (obj.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (obj.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeSteakFromStoveUp();
                 return;
             }
-            else if (obj.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (obj.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeSteakFromStoveDown();
                 return;
@@ -219,6 +219,7 @@ public class InteractionManager_Level5 : MonoBehaviour
             if (obj.gameObject == cuttingBoard && isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(MakeSushi());
+                return;
             }
             else if (obj.gameObject == fridge && isWineInHand && !isFridgeFull && !isRatInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
@@ -239,7 +240,7 @@ public class InteractionManager_Level5 : MonoBehaviour
                 TakePotFromStove();
                 return;
             }
-            else if (obj.gameObject == sink && isEmptyPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (obj.gameObject == sink && isEmptyPotInHand && !water.activeSelf && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(FillPotWithWater());
                 return;
@@ -249,7 +250,7 @@ public class InteractionManager_Level5 : MonoBehaviour
                 PutPotOnStove();
                 return;
             }
-            else if (obj.gameObject == soupStove && !isSoupFinished && isRatInHand && waterPot.activeSelf && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (obj.gameObject == soupStove && !isSoupFinished && isRatInHand && waterPot.activeSelf && !lid.activeSelf && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(startMakingSoup());
                 return;
@@ -516,8 +517,7 @@ public class InteractionManager_Level5 : MonoBehaviour
 
     /// <summary>
     /// Cooking takes 5 seconds, then the steak has 15 seconds before it burns. Taking the steak
-    /// clears isStoveUpFull, which stops the burn step, but the timer still hides the checkmark,
-    /// smoke and cooked model at the end.
+    /// stops this coroutine, so the burn step never runs for it.
     /// </summary>
     private IEnumerator startMakingSteakUp()
     {
@@ -534,8 +534,8 @@ public class InteractionManager_Level5 : MonoBehaviour
         isStoveUpActive = false;
         isStoveUpFinished = true;
         isStoveUpFull = true;
-        // If the steak is taken and a new rat goes on during this wait, this older coroutine can
-        // mark the new round full and burn it early.
+        // Taking the steak stops this coroutine, so a new rat put on during this wait keeps its
+        // own timing.
         yield return new WaitForSeconds(15f);
         stoveUpCheckmark.SetActive(false);
         stoveUpSmoke.SetActive(false);
@@ -601,6 +601,7 @@ public class InteractionManager_Level5 : MonoBehaviour
             isSteakInHand = true;
             stoveUpCheckmark.SetActive(false);
         }
+        StopCoroutine(stoveUpRoutine);
         isStoveUpFull = false;
     }
 
@@ -623,6 +624,7 @@ public class InteractionManager_Level5 : MonoBehaviour
             isSteakInHand = true;
             stoveDownCheckmark.SetActive(false);
         }
+        StopCoroutine(stoveDownRoutine);
         isStoveDownFull = false;
     }
 

@@ -19,6 +19,7 @@ public class RatMovement : MonoBehaviour
     private float smoothTime = 0.3f;
     private Vector3 velocity = Vector3.zero;
     private Vector3 targetPoint; // Random target point
+    private bool isChangingDirection;
 
     void Start()
     {
@@ -50,7 +51,7 @@ public class RatMovement : MonoBehaviour
         }
 
         // Check if the rat has reached the current target point
-        if (Vector3.Distance(transform.position, targetPoint) < 0.1f)
+        if (Vector3.Distance(transform.position, targetPoint) < 0.1f && !isChangingDirection)
         {
             // Start coroutine to pick a new target point after a delay
             StartCoroutine(ChangeDirection());
@@ -60,10 +61,12 @@ public class RatMovement : MonoBehaviour
     // Coroutine to randomly change the target direction at intervals
     private System.Collections.IEnumerator ChangeDirection()
     {
+        isChangingDirection = true;
         // Wait for the specified interval before changing direction
         yield return new WaitForSeconds(changeDirectionInterval);
 
         // Pick a new random target point within the defined range
         targetPoint = new Vector3(Random.Range(minX, maxX), 0, Random.Range(minZ, maxZ));
+        isChangingDirection = false;
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +34,11 @@ public class JobTests
         Assert.Equal("YOU EARNED 0 MONEY", Scenes.Find("moneytxt").GetComponent<TextMeshProUGUI>().text);
         Assert.Equal($"YOU FAILED {game.failedOrders} ORDERS", Scenes.Find("failedorderstxt").GetComponent<TextMeshProUGUI>().text);
         Assert.Equal("YOU COMPLETED 0 ORDERS", Scenes.Find("completeorderstxt").GetComponent<TextMeshProUGUI>().text);
+        int failed = game.failedOrders;
+        GameManager.Order[] open = (GameManager.Order[])game.orders.Clone();
+        Scenes.Run(60f);
+        Assert.Equal(failed, game.failedOrders);
+        Assert.Equal(open, game.orders);
     }
 
     [Fact]
@@ -43,6 +49,7 @@ public class JobTests
         Assert.InRange(Chef.transform.localEulerAngles.y, 89f, 91f);
         Assert.InRange(Walk(1, 1, 1f), 4.9f, 5.1f);
         Assert.InRange(Chef.transform.localEulerAngles.y, 44f, 46f);
+        Assert.InRange(Walk(1, 0, 1f, 0.01f), 4.9f, 5.1f);
     }
 
     [Fact]
@@ -56,6 +63,19 @@ public class JobTests
         Assert.Equal(7, Rats().Count);
         Scenes.Run(10f);
         Assert.All(Rats(), rat => Assert.True(System.Math.Abs(rat.transform.position.x) <= 5.1f && System.Math.Abs(rat.transform.position.z) <= 5.1f));
+        // A rat standing at its target waits and then picks one new target, not one a frame.
+        RatMovement waiting = Rats()[0].GetComponent<RatMovement>();
+        FieldInfo target = typeof(RatMovement).GetField("targetPoint", BindingFlags.Instance | BindingFlags.NonPublic);
+        typeof(RatMovement).GetField("velocity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(waiting, Vector3.zero);
+        waiting.transform.position = (Vector3)target.GetValue(waiting);
+        int targets = 0;
+        for (int frame = 0; frame < 150; frame++)
+        {
+            object before = target.GetValue(waiting);
+            Engine.Frame(Scenes.FrameLength);
+            targets += before.Equals(target.GetValue(waiting)) ? 0 : 1;
+        }
+        Assert.InRange(targets, 1, 2);
     }
 
     [Fact]

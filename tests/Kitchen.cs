@@ -81,16 +81,20 @@ public static class Kitchen
     }
 
     /// <summary>
-    /// Holds the axes while the time passes, and tells how far the chef got.
+    /// Holds the axes while the time passes in frames of the given length, and tells how far the
+    /// chef got.
     /// </summary>
-    public static float Walk(float x, float z, float seconds)
+    public static float Walk(float x, float z, float seconds, float frameLength = Scenes.FrameLength)
     {
         Vector3 start = Chef.transform.position;
         Engine.SetAxis("Horizontal", x);
         Engine.SetAxis("Vertical", z);
         try
         {
-            Scenes.Run(seconds);
+            for (int frame = (int)Math.Round(seconds / frameLength); frame > 0; frame--)
+            {
+                Engine.Frame(frameLength);
+            }
         }
         finally
         {
@@ -137,8 +141,10 @@ public static class Kitchen
         Assert.Equal(0f, Walk(0, 1, 1.9f));
         Scenes.Run(0.2f);
         Assert.True(Shown("waterPotInHand"));
+        Rats()[0].transform.position = Scenes.Place("soupStove");
         Use("soupStove");
         Assert.True(Shown("waterPot"));
+        Assert.False(Shown("ratInHand"));
         CatchRat();
         Use("soupStove");
         Assert.True(Shown("lid"));

@@ -68,26 +68,72 @@ public class RuleTests
         Assert.False(Shown("burnedSteakInHand"));
     }
 
-    [Fact]
-    public void ADishWithNoOpenOrderStaysInHandAndTheTrashTakesOneItemAPress()
+    [Theory]
+    [InlineData("Level1")]
+    [InlineData("Level2")]
+    [InlineData("Level3")]
+    [InlineData("Level4")]
+    [InlineData("Level5")]
+    public void AStoveGivesItsSteakToEmptyHandsOnlyAndTimesEachSteakAfresh(string level)
     {
-        Load("Level1");
-        CatchRat();
-        Use("stoveUp");
+        Load(level);
+        string[] stoves = { "stoveUp", "stoveDown" };
+        foreach (string stove in stoves)
+        {
+            CatchRat();
+            Use(stove);
+        }
         CatchRat();
         Use("blenderLeft");
         Scenes.Run(5.1f);
         Use("blenderLeft");
-        Use("stoveUp");
-        Assert.True(Shown("wineInHand") && Shown("steakInHand"));
         OnlyOrder(2);
         Use("orderWindow");
-        Assert.True(Shown("wineInHand") && Shown("steakInHand"));
+        Assert.True(Shown("wineInHand"));
+        Use("stoveUp");
+        Assert.False(Shown("steakInHand"));
         Use("trashCan");
         Assert.False(Shown("wineInHand"));
+        Use("stoveUp");
         Assert.True(Shown("steakInHand"));
+        Use("stoveDown");
+        Assert.True(Shown("stoveDownCookedRat"));
+        Use("trashCan");
+        Use("stoveDown");
         Use("trashCan");
         Assert.False(Shown("steakInHand"));
+        foreach (string stove in stoves)
+        {
+            CatchRat();
+            Use(stove);
+        }
+        Scenes.Run(15f);
+        Assert.All(stoves, stove => Assert.True(Shown(stove + "CookedRat") && Shown(stove + "Checkmark") && !Shown(stove + "BurnedRat")));
+        Scenes.Run(5.1f);
+        Assert.All(stoves, stove => Assert.True(Shown(stove + "BurnedRat")));
+    }
+
+    [Theory]
+    [InlineData("Level3")]
+    [InlineData("Level4")]
+    [InlineData("Level5")]
+    public void OnePressAtTheCuttingBoardOrTheFridgeDoesOneThing(string level)
+    {
+        Load(level);
+        CatchRat();
+        Rats()[0].transform.position = Scenes.Place("cuttingBoard");
+        Use("cuttingBoard");
+        Scenes.Run(3.1f);
+        Assert.True(Shown("sushiInHand"));
+        Assert.False(Shown("ratInHand"));
+        Use("trashCan");
+        CatchRat();
+        Use("blenderLeft");
+        Scenes.Run(5.1f);
+        Use("blenderLeft");
+        Rats()[0].transform.position = Scenes.Place("fridge");
+        Use("fridge");
+        Assert.False(Shown("ratInHand"));
     }
 
     [Fact]

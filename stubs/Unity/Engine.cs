@@ -13,11 +13,12 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        internal class Routine
+        internal class Routine : Coroutine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
             public double resume;
+            public bool stopped;
         }
 
         internal class Repeat
@@ -29,6 +30,7 @@ namespace UnityEngine
         }
 
         private const double Slack = 1e-6;
+        private const float FixedStep = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<Object> doomed = new List<Object>();
@@ -40,6 +42,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static string sceneToLoad;
         internal static double now;
+        private static double physicsTime;
 
         public static string SceneName { get; private set; }
 
@@ -64,9 +67,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame of the given length: Start, Update, due invokes and coroutines, then what was
-        /// destroyed is taken out. A scene asked for replaces every object once the frame it was
-        /// asked in is done, or before this frame when it was asked between frames.
+        /// One frame of the given length: Start, the physics steps of 0.02 seconds that are due
+        /// (FixedUpdate, then the bodies' moves), Update, due invokes and coroutines, then what
+        /// was destroyed is taken out. A scene asked for replaces every object once the frame it
+        /// was asked in is done, or before this frame when it was asked between frames.
         /// </summary>
         public static void Frame(float seconds)
         {
@@ -82,6 +86,22 @@ namespace UnityEngine
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
+            while (physicsTime + FixedStep <= now + Slack)
+            {
+                physicsTime += FixedStep;
+                Time.time = (float)physicsTime;
+                Time.deltaTime = FixedStep;
+                foreach (MonoBehaviour behaviour in behaviours.Where(b => Running(b) && b.started))
+                {
+                    Call(behaviour, "FixedUpdate");
+                }
+                foreach (Rigidbody body in components.OfType<Rigidbody>().ToList())
+                {
+                    body.Simulate();
+                }
+            }
+            Time.time = (float)now;
+            Time.deltaTime = seconds;
             foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (Running(behaviour) && behaviour.started)
@@ -134,7 +154,7 @@ namespace UnityEngine
         {
             try
             {
-                if (!routine.body.MoveNext())
+                if (routine.stopped || !routine.body.MoveNext())
                 {
                     return;
                 }
@@ -231,6 +251,16 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key)
         {
             return Engine.keysDown.Contains(key);
+        }
+    }
+
+    /// <summary>
+    /// What StartCoroutine hands back, to stop the routine with.
+    /// </summary>
+    public class Coroutine
+    {
+        internal Coroutine()
+        {
         }
     }
 

@@ -184,14 +184,31 @@ namespace UnityEngine
         /// <summary>
         /// Runs the routine at once up to its first yield; the frame loop resumes it.
         /// </summary>
-        public void StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Engine.Resume(new Engine.Routine { owner = this, body = routine });
+            Engine.Routine started = new Engine.Routine { owner = this, body = routine };
+            Engine.Resume(started);
+            return started;
+        }
+
+        /// <summary>
+        /// The routine is not resumed again; one that has already ended is left as it is.
+        /// </summary>
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.Routine stopped = (Engine.Routine)routine;
+            stopped.stopped = true;
+            Engine.routines.Remove(stopped);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.repeats.Add(new Engine.Repeat { owner = this, method = methodName, due = Engine.now + time, rate = repeatRate });
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.repeats.RemoveAll(r => r.owner == this && r.method == methodName);
         }
 
         internal override Component Copy()

@@ -4,10 +4,14 @@ using System.Linq;
 namespace UnityEngine
 {
     /// <summary>
-    /// Its position and rotation are its object's; a move takes effect at once.
+    /// Its position and rotation are its object's; a move takes effect at the next physics step,
+    /// and of several moves before it, the last one counts.
     /// </summary>
     public class Rigidbody : Component
     {
+        private Vector3? movedTo;
+        private Quaternion? turnedTo;
+
         public bool freezeRotation { get; set; }
 
         public Vector3 position
@@ -22,12 +26,26 @@ namespace UnityEngine
 
         public void MovePosition(Vector3 position)
         {
-            transform.position = position;
+            movedTo = position;
         }
 
         public void MoveRotation(Quaternion rot)
         {
-            transform.rotation = rot;
+            turnedTo = rot;
+        }
+
+        internal void Simulate()
+        {
+            if (movedTo.HasValue)
+            {
+                transform.position = movedTo.Value;
+            }
+            if (turnedTo.HasValue)
+            {
+                transform.rotation = turnedTo.Value;
+            }
+            movedTo = null;
+            turnedTo = null;
         }
     }
 
