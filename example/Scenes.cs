@@ -50,11 +50,11 @@ public static class Scenes
         return new Vector3(3f * Array.IndexOf(Stations, station) - 16.5f, 0, -9);
     }
 
-    public static void Run(float seconds)
+    public static void Run(float seconds, float frameLength = FrameLength)
     {
-        for (int frame = (int)Math.Round(seconds / FrameLength); frame > 0; frame--)
+        for (int frame = (int)Math.Round(seconds / frameLength); frame > 0; frame--)
         {
-            Engine.Frame(FrameLength);
+            Engine.Frame(frameLength);
         }
     }
 

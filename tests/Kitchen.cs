@@ -91,10 +91,7 @@ public static class Kitchen
         Engine.SetAxis("Vertical", z);
         try
         {
-            for (int frame = (int)Math.Round(seconds / frameLength); frame > 0; frame--)
-            {
-                Engine.Frame(frameLength);
-            }
+            Scenes.Run(seconds, frameLength);
         }
         finally
         {

@@ -196,9 +196,7 @@ namespace UnityEngine
         /// </summary>
         public void StopCoroutine(Coroutine routine)
         {
-            Engine.Routine stopped = (Engine.Routine)routine;
-            stopped.stopped = true;
-            Engine.routines.Remove(stopped);
+            ((Engine.Routine)routine).stopped = true;
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
