@@ -68,10 +68,10 @@ public class GameManager : MonoBehaviour
             {
                 money= 15f;
             }
-            // The divisor matches orderDuration. Example: base 10 with 20 of 40 seconds left gives
-            // (0.5 + 0.5) * 10 = 10; served at once gives 15; at expiry gives 5.
-            var moneydependingotime = (0.5f + (expirationTime - Time.time) / 40f) * money;
-            GameManager.Instance.incrementSuccessfulOrder(moneydependingotime);
+            // Example: base 10 with 20 of 40 seconds left gives (0.5 + 0.5) * 10 = 10; served at
+            // once gives 15; at expiry gives 5.
+            var moneyDependingOnTime = (0.5f + (expirationTime - Time.time) / GameManager.Instance.orderDuration) * money;
+            GameManager.Instance.incrementSuccessfulOrder(moneyDependingOnTime);
             // The slot is found by reference so the matching icon is closed and the slot freed for
             // new orders.
             for (int i = 0; i < GameManager.Instance.orders.Length; i++)
