@@ -49,17 +49,14 @@ public class RatSpawner : MonoBehaviour
     {
         if (ratPrefab != null)
         {
-            // Use the custom spawn position
-            Vector3 spawnPoint = spawnPosition;
-
             // Instantiate (spawn) the rat at the spawn point
-            GameObject rat = Instantiate(ratPrefab, spawnPoint, Quaternion.identity);
+            GameObject rat = Instantiate(ratPrefab, spawnPosition, Quaternion.identity);
 
             // Add the spawned rat to the list of rats
             spawnedRats.Add(rat);
 
             // Add movement script to the rat
-            RatMovement ratMovement = rat.AddComponent<RatMovement>();
+            rat.AddComponent<RatMovement>();
 
             // Add a trigger collider for interaction with the mouse
             BoxCollider collider = rat.AddComponent<BoxCollider>();
