@@ -149,11 +149,11 @@ public class InteractionManager_Level5 : MonoBehaviour
         // Check for nearby interactable objects
         Collider[] interactableObjects = Physics.OverlapSphere(transform.position, interactionDistance);
 
-        foreach (Collider obj in interactableObjects)
+        foreach (Collider collider in interactableObjects)
         {
-            RatMovement rat = obj.GetComponent<RatMovement>();
+            RatMovement rat = collider.GetComponent<RatMovement>();
 
-            if (obj.gameObject == trashCan)
+            if (collider.gameObject == trashCan)
             {
                 // The pot and souffle board can't be binned; any other carried item can, and
                 // throwIntoTrash drops only the first one it finds.
@@ -163,7 +163,7 @@ public class InteractionManager_Level5 : MonoBehaviour
                     return;
                 }
             }
-            if (obj.gameObject == orderWindow)
+            if (collider.gameObject == orderWindow)
             {
                 // Steak is checked through steakInHand.activeSelf rather than isSteakInHand, so a
                 // burned steak (which also sets isSteakInHand) can't be delivered through the
@@ -176,57 +176,57 @@ public class InteractionManager_Level5 : MonoBehaviour
             }
             // The first two branches load a rat into a blender; the next two take wine out. A
             // blender is only reloaded once it is empty again.
-            if (obj.gameObject == blenderLeft && !isBlenderLeftFull && isRatInHand && isBlenderLeftFinished && !isBlenderLeftActive && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            if (collider.gameObject == blenderLeft && !isBlenderLeftFull && isRatInHand && isBlenderLeftFinished && !isBlenderLeftActive && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(startMakingWineLeft());
                 return;
-            } else if (obj.gameObject == blenderRight && !isBlenderRightFull && isRatInHand && isBlenderRightFinished && !isBlenderRightActive && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            } else if (collider.gameObject == blenderRight && !isBlenderRightFull && isRatInHand && isBlenderRightFinished && !isBlenderRightActive && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(startMakingWineRight());
                 return;
-            } else if (obj.gameObject == blenderLeft && !isBlenderLeftActive && !isRatInHand && isBlenderLeftFinished && !isWineInHand && isBlenderLeftFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            } else if (collider.gameObject == blenderLeft && !isBlenderLeftActive && !isRatInHand && isBlenderLeftFinished && !isWineInHand && isBlenderLeftFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeWineFromBlenderLeft();
                 return;
             }
-            else if (obj.gameObject == blenderRight && !isBlenderRightActive && !isRatInHand && isBlenderRightFinished && !isWineInHand && isBlenderRightFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == blenderRight && !isBlenderRightActive && !isRatInHand && isBlenderRightFinished && !isWineInHand && isBlenderRightFull && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isEmptyPotInHand && !isWaterPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeWineFromBlenderRight();
                 return;
             }
             // The Finished flags start true and are only ever set true, so a stove can take a rat
             // whenever it is neither cooking nor holding a steak.
-            if (obj.gameObject == stoveUp && !isStoveUpFull && isStoveUpFinished && !isStoveUpActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            if (collider.gameObject == stoveUp && !isStoveUpFull && isStoveUpFinished && !isStoveUpActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 stoveUpRoutine = StartCoroutine(startMakingSteakUp());
                 return;
             }
-            else if (obj.gameObject == stoveDown && !isStoveDownFull && isStoveDownFinished && !isStoveDownActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == stoveDown && !isStoveDownFull && isStoveDownFinished && !isStoveDownActive && isRatInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 stoveDownRoutine = StartCoroutine(startMakingSteakDown());
                 return;
             }
-            else if (obj.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == stoveUp && !isStoveUpActive && !isRatInHand && isStoveUpFinished && isStoveUpFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeSteakFromStoveUp();
                 return;
             }
-            else if (obj.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == stoveDown && !isStoveDownActive && !isRatInHand && isStoveDownFinished && isStoveDownFull && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeSteakFromStoveDown();
                 return;
             }
-            if (obj.gameObject == cuttingBoard && isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            if (collider.gameObject == cuttingBoard && isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(MakeSushi());
                 return;
             }
-            else if (obj.gameObject == fridge && isWineInHand && !isFridgeFull && !isRatInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == fridge && isWineInHand && !isFridgeFull && !isRatInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(MakeSorbet());
                 return;
             }
-            else if (obj.gameObject == fridge && isSorbetDone && !isRatInHand && !isSteakInHand && !isWineInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == fridge && isSorbetDone && !isRatInHand && !isSteakInHand && !isWineInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeSorbetFromFridge();
                 return;
@@ -235,59 +235,59 @@ public class InteractionManager_Level5 : MonoBehaviour
             // Soup logic
 
             // empty pot
-            else if (obj.gameObject == soupStove && !isWaterPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !waterPot.activeSelf && !soupPot.activeSelf && emptyPot.activeSelf && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == soupStove && !isWaterPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !waterPot.activeSelf && !soupPot.activeSelf && emptyPot.activeSelf && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakePotFromStove();
                 return;
             }
-            else if (obj.gameObject == sink && isEmptyPotInHand && !water.activeSelf && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == sink && isEmptyPotInHand && !water.activeSelf && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(FillPotWithWater());
                 return;
             }
-            else if (obj.gameObject == soupStove && isWaterPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == soupStove && isWaterPotInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 PutPotOnStove();
                 return;
             }
-            else if (obj.gameObject == soupStove && !isSoupFinished && isRatInHand && waterPot.activeSelf && !lid.activeSelf && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == soupStove && !isSoupFinished && isRatInHand && waterPot.activeSelf && !lid.activeSelf && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 StartCoroutine(startMakingSoup());
                 return;
             }
-            else if (obj.gameObject == soupStove && isSoupFinished && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && soupServingsLeft > 0 && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
+            else if (collider.gameObject == soupStove && isSoupFinished && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && soupServingsLeft > 0 && !isSoupInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
                 TakeSoupFromStove();
                 return;
             }
 
             // Souffle logic
-            else if (obj.gameObject == souffleCounter && isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleReadyForOven)
+            else if (collider.gameObject == souffleCounter && isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleReadyForOven)
             {
                 PutRatOnSouffleBoard();
                 return;
             }
-            else if (obj.gameObject == souffleCounter && leftSuffleCupDeadRat.activeSelf && isSouffleReadyForOven && !isRatInHand && !isSouffleBoardInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
+            else if (collider.gameObject == souffleCounter && leftSuffleCupDeadRat.activeSelf && isSouffleReadyForOven && !isRatInHand && !isSouffleBoardInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 PickUpSouffleBoard();
                 return;
             }
-            else if (obj.gameObject == oven && isSouffleReadyForOven && isSouffleBoardInHand && suffleBoardwithLeftCupDeadRatInHand.activeSelf && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
+            else if (collider.gameObject == oven && isSouffleReadyForOven && isSouffleBoardInHand && suffleBoardwithLeftCupDeadRatInHand.activeSelf && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 StartCoroutine(StartMakingSouffle());
                 return;
             }
-            else if (obj.gameObject == oven && souffleCheckmark.activeSelf && !isSouffleBoardInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
+            else if (collider.gameObject == oven && souffleCheckmark.activeSelf && !isSouffleBoardInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 PickUpSouffleBoardFromOven();
                 return;
             }
-            else if (obj.gameObject == souffleCounter && suffleBoardwithLeftCupBakedInHand.activeSelf && isSouffleBoardInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
+            else if (collider.gameObject == souffleCounter && suffleBoardwithLeftCupBakedInHand.activeSelf && isSouffleBoardInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand)
             {
                 PutDownSouffleBoard();
                 return;
             }
-            else if (obj.gameObject == souffleCounter && (leftSouffleBaked.activeSelf || rightSouffleBaked.activeSelf) && !isSouffleBoardInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleInHand)
+            else if (collider.gameObject == souffleCounter && (leftSouffleBaked.activeSelf || rightSouffleBaked.activeSelf) && !isSouffleBoardInHand && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleInHand)
             {
                 PickUpBakedSouffle();
                 return;
@@ -297,7 +297,7 @@ public class InteractionManager_Level5 : MonoBehaviour
             // on this collider first.
             if (rat != null && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand && !isSoupInHand && !isWaterPotInHand && !isEmptyPotInHand && !isSouffleBoardInHand && !isSouffleInHand)
             {
-                killRat(obj);
+                killRat(collider);
                 return;
             }
         }
