@@ -110,7 +110,7 @@ public class InteractionManager_Level3 : MonoBehaviour
         Collider[] colliders = Physics.OverlapSphere(transform.position, interactionDistance);
         foreach (Collider collider in colliders)
         {
-            RatMovement randomMovement = collider.GetComponent<RatMovement>();
+            RatMovement ratMovement = collider.GetComponent<RatMovement>();
 
             // The trash is checked before every station, so while the chef is near it, anything
             // held is thrown away instead of used.
@@ -204,7 +204,7 @@ public class InteractionManager_Level3 : MonoBehaviour
                 TakeSorbetFromFridge();
                 return;
             }
-            else if (randomMovement != null && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
+            else if (ratMovement != null && !isRatInHand && !isWineInHand && !isSteakInHand && !isSushiInHand && !isSorbetInHand)
             {
                 killRat(collider);
                 return;
@@ -541,18 +541,18 @@ public class InteractionManager_Level3 : MonoBehaviour
         {
             // Only the first matching order, in array order, is filled. With no match the dish
             // stays in hand, so the chef can try again or bin it.
-            int combinationFound = -1;
+            int foundIndex = -1;
             for(int i = 0; i < orders.Length; i++)
             {
                 if(orders[i] != null && orders[i].orderId == 0)
                 {
-                    combinationFound = i;
+                    foundIndex = i;
                     break;
                 }
             }
-            if(combinationFound != -1)
+            if(foundIndex != -1)
             {
-                orders[combinationFound].orderCompleted();
+                orders[foundIndex].orderCompleted();
                 wineInHand.SetActive(false);
                 isWineInHand = false;
                 orderCompletedSound.Play();
@@ -561,18 +561,18 @@ public class InteractionManager_Level3 : MonoBehaviour
         }
         else if (steakInHand.activeSelf)
         {
-            int combinationFound = -1;
+            int foundIndex = -1;
             for(int i = 0; i < orders.Length; i++)
             {
                 if(orders[i] != null && orders[i].orderId == 1)
                 {
-                    combinationFound = i;
+                    foundIndex = i;
                     break;
                 }
             }
-            if(combinationFound != -1)
+            if(foundIndex != -1)
             {
-                orders[combinationFound].orderCompleted();
+                orders[foundIndex].orderCompleted();
                 steakInHand.SetActive(false);
                 isSteakInHand = false;
                 orderCompletedSound.Play();
@@ -580,18 +580,18 @@ public class InteractionManager_Level3 : MonoBehaviour
         }
         else if (isSushiInHand)
         {
-            int combinationFound = -1;
+            int foundIndex = -1;
             for(int i = 0; i < orders.Length; i++)
             {
                 if(orders[i] != null && orders[i].orderId == 2)
                 {
-                    combinationFound = i;
+                    foundIndex = i;
                     break;
                 }
             }
-            if(combinationFound != -1)
+            if(foundIndex != -1)
             {
-                orders[combinationFound].orderCompleted();
+                orders[foundIndex].orderCompleted();
                 sushiInHand.SetActive(false);
                 isSushiInHand = false;
                 orderCompletedSound.Play();
@@ -599,18 +599,18 @@ public class InteractionManager_Level3 : MonoBehaviour
         }
         else if (sorbetInHand.activeSelf)
         {
-           int combinationFound = -1;
+           int foundIndex = -1;
             for(int i = 0; i < orders.Length; i++)
             {
                 if(orders[i] != null && orders[i].orderId == 3)
                 {
-                    combinationFound = i;
+                    foundIndex = i;
                     break;
                 }
             }
-            if(combinationFound != -1)
+            if(foundIndex != -1)
             {
-                orders[combinationFound].orderCompleted();
+                orders[foundIndex].orderCompleted();
                 sorbetInHand.SetActive(false);
                 isSorbetInHand = false;
                 orderCompletedSound.Play();
