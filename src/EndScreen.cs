@@ -15,11 +15,11 @@ public class EndScreen : MonoBehaviour
         GameManager gameManager = FindObjectOfType<GameManager>();
         // Money is cast to int, so fractional earnings are truncated for display.
         int money = (int)gameManager.money;
-        int faildOrders = gameManager.failedOrders;
+        int failedOrders = gameManager.failedOrders;
         int completedOrders = gameManager.successFulOrders;
 
         moneytxt.text = "YOU EARNED "+ money.ToString() + " MONEY";
-        failedorderstxt.text = "YOU FAILED "+ faildOrders.ToString() + " ORDERS";
+        failedorderstxt.text = "YOU FAILED "+ failedOrders.ToString() + " ORDERS";
         completeorderstxt.text = "YOU COMPLETED "+ completedOrders.ToString()+" ORDERS";      
     }
 
